@@ -496,10 +496,10 @@ public class SaveLoadCtrl : MonoBehaviour
 		// Each button is reset first so that exactly one slot shows as selected.
 		for (int i = 0; i < 9; i++)
 		{
-			btnCtrl[i].set(BUTTON_STATUS.NORMAL);
+			btnCtrl[i].set(SaveLoadButtonControl.BUTTON_STATUS.NORMAL);
 			if (Common.saveLoadCsol == i)
 			{
-				btnCtrl[i].set(BUTTON_STATUS.SELECTED);
+				btnCtrl[i].set(SaveLoadButtonControl.BUTTON_STATUS.SELECTED);
 			}
 		}
 	}

@@ -4,7 +4,6 @@ using EnhancedUI.EnhancedScroller;
 using System;
 using TMPro;
 using Cysharp.Threading.Tasks;
-using SaveStructs;
 /// <summary>
 /// This class represents the visible part of the cell's layout
 /// </summary>

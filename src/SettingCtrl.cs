@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class SettingCtrl : MonoBehaviour
 {
     [Header("Sollelin System")]
-    [SerializeField] private ValraLin valraLinCtrl = default;
+    [SerializeField] private WAdvSystem valraLinCtrl = default;
 
     [Header("Slider")]
     [SerializeField] private GameObject[] menuTitleNormal = default;

@@ -8,7 +8,7 @@ public class SwitchLang : MonoBehaviour
 {
     public void changeLang(string s)
     {
-        ValraLin.instance.language = s;
+        WAdvSystem.instance.language = s;
     }
 
     public void saveSys()

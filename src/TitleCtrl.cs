@@ -7,7 +7,7 @@ using UnityEngine;
 public class TitleCtrl : MonoBehaviour
 {
     [Header("Sollelin System")]
-    [SerializeField] private ValraLin valraLinCtrl = default;
+    [SerializeField] private WAdvSystem valraLinCtrl = default;
 
     [Header("Button")]
     [SerializeField] private ButtonControl[] buttonList = default;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Swaps this object's Image sprite to match ValraLin.instance.language.
+/// Swaps this object's Image sprite to match WAdvSystem.instance.language.
 /// </summary>
 public class TranslableObject : MonoBehaviour
 {
@@ -16,9 +16,9 @@ public class TranslableObject : MonoBehaviour
     void LateUpdate()
     {
         // The sprite is only reassigned when the language changes, not every frame.
-        if(prevLang != ValraLin.instance.language)
+        if(prevLang != WAdvSystem.instance.language)
         {
-            ChangeSprite(ValraLin.instance.language);
+            ChangeSprite(WAdvSystem.instance.language);
         }
     }
 
