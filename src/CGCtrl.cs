@@ -93,8 +93,7 @@ public class CGCtrl : MonoBehaviour
         {
             return;
         }
-        // F1 and F2 switch between CG and recollection mode. They do not reset cgCsol, so the
-        // cursor keeps its index across the switch.
+        // F1 and F2 switch between CG and recollection mode; Init puts the cursor back on cell 0.
         if (Common.keyF1)
         {
             wAdvSystemCtrl.seClick();
@@ -326,12 +325,13 @@ public class CGCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides all twelve buttons and both CG views, then redraws. setCursol shows only as many
-    /// buttons as the current mode has names, so any extra cells left from the other mode stay
-    /// hidden.
+    /// Hides all twelve buttons and both CG views, then redraws with the cursor on cell 0, which
+    /// both modes have. setCursol shows only as many buttons as the current mode has names, so any
+    /// extra cells left from the other mode stay hidden.
     /// </summary>
     public void Init()
     {
+        Common.cgCsol = 0;
         for (int i = 0; i < 12; i++)
         {
             selectListStatus[i] = -1;
