@@ -347,12 +347,11 @@ public class SaveLoadButtonControl : MonoBehaviour {
 			
 		} else {
 		
+			// History is cleared before loadData fills Common.historyData with the save's backlog.
+			Common.clearHistory();
+
 			SaveLoad.loadData( "data"+Common.saveDataNo.ToString() );
 			wAdvSystem.saveLoadCtrl.refreshUI();
-			
-			// This clears history after loadData has already filled Common.historyData; the order
-			// matters if clearHistory resets that list.
-			Common.clearHistory();
 					
 			Common.isSkipMode = false;
 			Common.isAutoMode = false;
