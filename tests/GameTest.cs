@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts the program as the example does, on an empty save folder.</summary>
+public abstract class GameTest
+{
+    protected static readonly string saveDir = Path.Combine(Path.GetTempPath(), "novel-tests-" + Environment.ProcessId);
+
+    protected GameTest()
+    {
+        if (Directory.Exists(saveDir)) Directory.Delete(saveDir, true);
+        Directory.CreateDirectory(saveDir);
+        Application.persistentDataPath = saveDir;
+        Application.streamingAssetsPath = Path.Combine(saveDir, "StreamingAssets");
+        Screen.fullScreen = false;
+        NewProcess();
+    }
+
+    /// <summary>Static state back to its first values, as in a new process.</summary>
+    protected static void NewProcess()
+    {
+        typeof(Common).TypeInitializer.Invoke(null, null);
+        typeof(SaveLoad).TypeInitializer.Invoke(null, null);
+    }
+
+    protected static WAdvSystem Start(string lang = "en_US.UTF-8")
+    {
+        Environment.SetEnvironmentVariable("LANG", lang);
+        return Host.Start();
+    }
+
+    protected static void Run(params string[] commands)
+    {
+        foreach (var command in commands) Host.Run(command);
+    }
+
+    protected static bool Shown(string path) => GameObject.Find(path) != null;
+    protected static string Text(string path) => GameObject.Find(path).GetComponent<TextMeshProUGUI>().text;
+    protected static string Sprite(string path) => GameObject.Find(path).GetComponent<UnityEngine.UI.Image>().sprite?.name;
+    protected static AudioSource Sound(string name) => GameObject.Find("AdvSystem/" + name).GetComponent<AudioSource>();
+    protected static string SaveFile(string name) => Path.Combine(saveDir, name);
+}
