@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -21,11 +22,16 @@ public abstract class GameTest
         NewProcess();
     }
 
-    /// <summary>Static state back to its first values, as in a new process.</summary>
+    /// <summary>Common back to its first values, as in a new process (the runtime won't rerun its initializer).</summary>
     protected static void NewProcess()
     {
-        typeof(Common).TypeInitializer.Invoke(null, null);
-        typeof(SaveLoad).TypeInitializer.Invoke(null, null);
+        foreach (var field in typeof(Common).GetFields(BindingFlags.Static | BindingFlags.Public))
+        {
+            var type = field.FieldType;
+            bool create = type.IsValueType || type.GetConstructor(Type.EmptyTypes) != null;
+            field.SetValue(null, create ? Activator.CreateInstance(type) : null);
+        }
+        Common.isCgMode = true;
     }
 
     protected static WAdvSystem Start(string lang = "en_US.UTF-8")
