@@ -216,25 +216,7 @@ public class SaveLoad : MonoBehaviour {
 				
 		SaveData = JsonUtility.FromJson<SaveData>(testRead);
 
-		string newSceName = SaveData.nowSceneName;
-		// Any language suffix is removed first, so a scene saved as "m001_en" becomes "m001".
-		Match ma = Regex.Match(newSceName, "^(.*)(_en|_zh|_cn)$");
-		if (ma.Success == true)
-		{
-		    newSceName = ma.Groups[1].Value;
-		}
-		string language = WAdvSystem.instance.language;
-		// The suffix is rebuilt for the current language: "m001" becomes "m001_en" for "en",
-		// "m001_cn" for "cn", and plain "m001" for any other value. "_zh" is stripped above but
-		// never added here.
-		string sceneSuffix = language switch
-		{
-		    "en" => newSceName + "_en",
-		    "cn" => newSceName + "_cn",
-		    _ => newSceName
-		};
-
-		Common.nowSceneName = sceneSuffix;
+		Common.nowSceneName = languageSceneName(SaveData.nowSceneName);
 		Common.nowSceneLineNo = SaveData.nowSceneLineNo;
 		
 		Common.messageWindowType = SaveData.messageWindowType;
@@ -270,6 +252,37 @@ public class SaveLoad : MonoBehaviour {
 		
 	}
 	
+	
+	/// <summary>
+	/// The scene name without its language suffix.
+	/// </summary>
+	static public string baseSceneName(string newSceName) {
+		// Any language suffix is removed, so a scene saved as "m001_en" becomes "m001".
+		Match ma = Regex.Match(newSceName, "^(.*)(_en|_zh|_cn)$");
+		if (ma.Success == true)
+		{
+		    newSceName = ma.Groups[1].Value;
+		}
+		return newSceName;
+	}
+
+	/// <summary>
+	/// The scene's name in the current language.
+	/// </summary>
+	static public string languageSceneName(string sceneName) {
+		string newSceName = baseSceneName(sceneName);
+		string language = WAdvSystem.instance.language;
+		// The suffix is rebuilt for the current language: "m001" becomes "m001_en" for "en",
+		// "m001_cn" for "cn", and plain "m001" for any other value. "_zh" is stripped by baseSceneName but
+		// never added here.
+		string sceneSuffix = language switch
+		{
+		    "en" => newSceName + "_en",
+		    "cn" => newSceName + "_cn",
+		    _ => newSceName
+		};
+		return sceneSuffix;
+	}
 	
 	/// <summary>
 	/// データー保存されているかのチェック

@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Cysharp.Threading.Tasks;
 using TMPro;
 using UnityEngine;
@@ -221,18 +220,12 @@ public class WAdvSystem : MonoBehaviour
     /// <summary>Plays a scene from its first line, in the language's version as SaveLoad.loadData names it.</summary>
     private void startScene(string sceneName)
     {
-        string name = language switch
-        {
-            "en" => sceneName + "_en",
-            "cn" => sceneName + "_cn",
-            _ => sceneName
-        };
         showScreen(null);
         adventureObject.SetActive(true);
         Common.isMenuOpen = false;
         Common.systemMode = SYSTEM_MODE.ADV;
         Common.advSceneType = Common.nextAdvSceneType = ADVENTURE_SCENE_TYPE.ADVENTURE;
-        Common.advMode = Common.changeScene(name) ? ADV_MODE.FRONT_TOP : ADV_MODE.NONE;
+        Common.advMode = Common.changeScene(SaveLoad.languageSceneName(sceneName)) ? ADV_MODE.FRONT_TOP : ADV_MODE.NONE;
         setSkipAutoButtonUI();
     }
 
@@ -446,7 +439,7 @@ public class WAdvSystem : MonoBehaviour
     /// <summary>The scene has been seen to its end: the gallery unlocks it under its name without language suffix.</summary>
     private void passScene()
     {
-        string sceneName = Regex.Replace(Common.nowSceneName, "(_en|_zh|_cn)$", "");
+        string sceneName = SaveLoad.baseSceneName(Common.nowSceneName);
         if (!Common.passingScene.Contains(sceneName)) Common.passingScene.Add(sceneName);
         SaveLoad.saveSystemData();
     }
