@@ -90,8 +90,11 @@ public static class SceneBuilder
                 yes[i] = Button(row, BUTTON_TYPE.HISTORY_VOICE, "Yes");
                 no[i] = Button(row, BUTTON_TYPE.HISTORY_VOICE, "No");
             }
+            else
+            {
+                Button(row, BUTTON_TYPE.SETTING_INIT);
+            }
         }
-        Button(Find(screen, "RESET"), BUTTON_TYPE.SETTING_INIT);
         Set(setting, "menuTitleNormal", titleNormal);
         Set(setting, "menuTitleSelected", titleSelected);
         Set(setting, "sliderButtonSelected", knob);
@@ -237,15 +240,6 @@ public static class SceneBuilder
         go.transform.SetParent(parent?.transform);
         go.SetActive(active);
         return go;
-    }
-
-    static GameObject Find(GameObject parent, string name)
-    {
-        for (int i = 0; i < parent.transform.childCount; i++)
-        {
-            if (parent.transform.GetChild(i).gameObject.name == name) return parent.transform.GetChild(i).gameObject;
-        }
-        return null;
     }
 
     static GameObject Picture(GameObject parent, string name, string sprite)
