@@ -273,12 +273,11 @@ public class SaveLoad : MonoBehaviour {
 		string newSceName = baseSceneName(sceneName);
 		string language = WAdvSystem.instance.language;
 		// The suffix is rebuilt for the current language: "m001" becomes "m001_en" for "en",
-		// "m001_cn" for "cn", and plain "m001" for any other value. "_zh" is stripped by baseSceneName but
-		// never added here.
+		// "m001_zh" for "zh", and plain "m001" for any other value.
 		string sceneSuffix = language switch
 		{
 		    "en" => newSceName + "_en",
-		    "cn" => newSceName + "_cn",
+		    "zh" => newSceName + "_zh",
 		    _ => newSceName
 		};
 		return sceneSuffix;

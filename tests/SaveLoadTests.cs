@@ -100,9 +100,9 @@ public class SaveLoadTests : GameTest
         system.language = "ja";
         SaveLoad.loadData("data0");
         Assert.Equal("m001", Common.nowSceneName);
-        system.language = "cn";
+        system.language = "zh";
         SaveLoad.loadData("data0");
-        Assert.Equal("m001_cn", Common.nowSceneName);
+        Assert.Equal("m001_zh", Common.nowSceneName);
     }
 
     [Fact]
