@@ -53,6 +53,8 @@ public class WAdvSystem : MonoBehaviour
     // Whether the line on screen had been read before, and the frames it has waited in auto mode
     private bool isReadLine;
     private int waitCount;
+    // How many characters of the line's message are shown while it appears
+    private float messageChars;
 
     void Awake()
     {
@@ -279,6 +281,16 @@ public class WAdvSystem : MonoBehaviour
     /// <summary>One state of the line player a step.</summary>
     private void advUpdate()
     {
+        if ((Common.advMode == ADV_MODE.WAIT || Common.advMode == ADV_MODE.SELECT_WAIT) && messageChars < Common.advData.message.Length)
+        {
+            string message = Common.advData.message;
+            // Enter or skip shows the whole message without going on; else messageSpeed 0 shows
+            // 20 characters a second and 1 shows 120 (60 steps a second)
+            messageChars = Common.keyEnter || Common.isSkipMode ? message.Length
+                : System.Math.Min(messageChars + (20 + 100 * Common.messageSpeed) / 60, message.Length);
+            messageText.text = message.Substring(0, (int)messageChars);
+            return;
+        }
         switch (Common.advMode)
         {
             case ADV_MODE.INIT:
@@ -370,7 +382,9 @@ public class WAdvSystem : MonoBehaviour
             voicePlay(line.f_voice);
         }
         nameText.text = line.name_text;
-        messageText.text = line.message;
+        // With the message effect the message appears over the next steps, else whole at once
+        messageChars = Common.isUseEffect ? 0 : line.message.Length;
+        messageText.text = line.message.Substring(0, (int)messageChars);
         if (addHistory)
         {
             Common.historyData.Add(new HistoryData { Name = line.name_text, Message = line.message, Voice = line.f_voice });

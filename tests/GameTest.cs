@@ -34,10 +34,13 @@ public abstract class GameTest
         Common.isCgMode = true;
     }
 
-    protected static WAdvSystem Start(string lang = "en_US.UTF-8")
+    /// <summary>Starts the program; the message effect is off unless asked for, so a line shows whole at once.</summary>
+    protected static WAdvSystem Start(string lang = "en_US.UTF-8", bool messageEffect = false)
     {
         Environment.SetEnvironmentVariable("LANG", lang);
-        return Host.Start();
+        var system = Host.Start();
+        Common.isUseEffect = messageEffect;
+        return system;
     }
 
     protected static void Run(params string[] commands)

@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 public class ScenarioTests : GameTest
@@ -37,6 +38,48 @@ public class ScenarioTests : GameTest
         Start();
         Run("enter", "enter", "enter", "click ADV_SELECT_B");
         Assert.Equal("m001_en", Common.nowSceneName);
+        Assert.Equal("Good morning.", Text(Message));
+    }
+
+    /// <summary>A new game at this message speed, with the effect on: the steps its first line takes to show whole.</summary>
+    static int StepsToShowTheFirstLine(float speed)
+    {
+        NewProcess();
+        Start(messageEffect: true);
+        Common.messageSpeed = speed;
+        Run("enter");
+        int steps = 0;
+        for (; Text(Message) != "Good morning."; steps++)
+        {
+            Assert.StartsWith(Text(Message), "Good morning.");
+            Run("wait 1");
+        }
+        return steps;
+    }
+
+    [Fact]
+    public void WithTheMessageEffectTheMessageGrowsAtTheMessageSpeedAndEnterCompletesIt()
+    {
+        int slow = StepsToShowTheFirstLine(0), fast = StepsToShowTheFirstLine(1);
+        Assert.InRange(fast, 2, slow - 1);
+
+        NewProcess();
+        Start(messageEffect: true);
+        Run("enter", "enter");
+        Assert.Equal("Good morning.", Text(Message));
+        Assert.Equal(0, Common.nowSceneLineNo);
+        Run("enter");
+        Assert.Equal(1, Common.nowSceneLineNo);
+        Assert.NotEqual("Morning light fills the room.", Text(Message));
+    }
+
+    [Fact]
+    public void WithTheMessageEffectOffTheLineIsWholeOnItsFirstStep()
+    {
+        Start(messageEffect: true);
+        Run("down", "down", "enter", "call Setting onNoUseEffect", "esc", "up", "up");
+        Input.Press(KeyCode.Return);
+        Host.Frames(2);
         Assert.Equal("Good morning.", Text(Message));
     }
 
