@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.AddressableAssets;
+using UnityEngine.ResourceManagement.AsyncOperations;
 
 public class SoundControl : MonoBehaviour {
 		
@@ -14,6 +15,9 @@ public class SoundControl : MonoBehaviour {
 	
 	bool isStarted = false;
 	
+	// The clip loaded by the last play or playShot; it is released when the next one is loaded.
+	AsyncOperationHandle<AudioClip> loadHandle;
+	
 	/// <summary>
 	/// 再生
 	/// </summary>
@@ -27,8 +31,11 @@ public class SoundControl : MonoBehaviour {
 		isStarted = true;
 			
 		// The load is asynchronous, so two quick calls can finish out of order; the one that
-		// completes last decides which clip is playing.
-		Addressables.LoadAssetAsync<AudioClip>(fname).Completed += clip => {
+		// completes last decides which clip is playing. A stop before then keeps it silent.
+		if (loadHandle.IsValid()) Addressables.Release(loadHandle);
+		loadHandle = Addressables.LoadAssetAsync<AudioClip>(fname);
+		loadHandle.Completed += clip => {
+			if (!isStarted) return;
 			audioSource.loop = loop;
 			audioSource.volume = volume;
 			audioSource.clip = clip.Result;
@@ -43,7 +50,10 @@ public class SoundControl : MonoBehaviour {
 		
 		isStarted = true;
 			
-		Addressables.LoadAssetAsync<AudioClip>(fname).Completed += clip => {
+		if (loadHandle.IsValid()) Addressables.Release(loadHandle);
+		loadHandle = Addressables.LoadAssetAsync<AudioClip>(fname);
+		loadHandle.Completed += clip => {
+			if (!isStarted) return;
 			audioSource.loop = false;
 			audioSource.volume = volume;
 			// PlayOneShot does not replace clip, so playSystem would still replay whatever clip
@@ -56,6 +66,8 @@ public class SoundControl : MonoBehaviour {
 	public void playSystem() {
 		
 		stop();
+		
+		isStarted = true;
 					
 		audioSource.loop = false;
 		audioSource.volume = volume;
@@ -68,7 +80,7 @@ public class SoundControl : MonoBehaviour {
 	/// </summary>
 	public void stop() {
 		
-		// Stop is only issued after play, playShot or nothing else has started, which also avoids
+		// Stop is only issued after play, playShot or playSystem has started, which also avoids
 		// touching audioSource before Start has run.
 		if (isStarted==true) {
 			//再生するソースを止める

@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.AddressableAssets;
 using Xunit;
 
 public class ScenarioTests : GameTest
@@ -10,6 +11,7 @@ public class ScenarioTests : GameTest
     public void NewGamePlaysLinesAndChoicesToTheEndAndSavesTheUnlocks()
     {
         Start();
+        int loaded = Addressables.loaded.Count;
         Run("enter");
         Assert.Equal("Yu", Text("Adventure/MessageWindow/Name"));
         Assert.Equal("Good morning.", Text(Message));
@@ -30,6 +32,8 @@ public class ScenarioTests : GameTest
         Assert.Contains("\"passingScene\":[\"m001\",\"m002\"]", system);
         Assert.Contains("\"passingPicture\":[\"cg01\",\"cg02\",\"cg03\",\"cg04\"]", system);
         Assert.Contains("\"m002_en:2\"", system);
+        // Each sound keeps only the clip it loaded last: music, voice and effect
+        Assert.Equal(loaded + 3, Addressables.loaded.Count);
     }
 
     [Fact]
