@@ -280,7 +280,7 @@ public class SaveLoadButtonControl : MonoBehaviour {
             case BUTTON_STATUS.SELECTED:
                 switch (saveDataStatus) {
                     case 0: 
-						emptyActiveButton.SetActive(true);
+						emptySelectedButton.SetActive(true);
 						break;
                     case 1:
 						selectedButton.SetActive(true);
