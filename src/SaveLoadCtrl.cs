@@ -512,6 +512,8 @@ public class SaveLoadCtrl : MonoBehaviour
 	{
 		// ページでの切り替えも
 		screenShotNo = 0;
+		// A preview still loading for the slot before is dropped, so it can't replace this one.
+		StopAllCoroutines();
 		// screenShotNo begins at the page offset (0, 9 or 18) and the slot is added, so the
 		// preview file follows the same numbering as the save files.
 		List<SaveInfoData> list = page1List;

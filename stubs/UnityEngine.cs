@@ -134,9 +134,11 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            if (routine.MoveNext()) PlayerLoop.coroutines.Add(routine);
+            if (routine.MoveNext()) PlayerLoop.coroutines.Add((this, routine));
             return new Coroutine();
         }
+
+        public void StopAllCoroutines() => PlayerLoop.coroutines.RemoveAll(entry => entry.owner == this);
 
         internal void ResetLifecycle() { awoken = false; started = false; }
         internal void Awaken() { if (!awoken) { awoken = true; Call("Awake"); } }
@@ -164,7 +166,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        internal static readonly List<IEnumerator> coroutines = new List<IEnumerator>();
+        internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> coroutines = new List<(MonoBehaviour, IEnumerator)>();
 
         /// <summary>Forgets every object, as a new scene load would.</summary>
         public static void Clear()
@@ -179,9 +181,9 @@ namespace UnityEngine
         public static void RunFrame()
         {
             foreach (var message in new[] { "Start", "FixedUpdate", "Update" }) Send(message);
-            foreach (var routine in coroutines.ToList())
+            foreach (var entry in coroutines.ToList())
             {
-                if (!routine.MoveNext()) coroutines.Remove(routine);
+                if (coroutines.Contains(entry) && !entry.routine.MoveNext()) coroutines.Remove(entry);
             }
             Send("LateUpdate");
             Input.Release();
