@@ -52,13 +52,12 @@ public class SettingCtrl : MonoBehaviour
     //--- 初期化
     public void StartInit()
     {
-        // The cursor starts at row 0 each time, and the sprites are loaded after setCursol, so the
-        // first highlight pass assigns null bar sprites until the next setCursol.
+        // The cursor starts at row 0 each time; the bar sprites are loaded before setCursol uses them.
         Common.settingCsol = 0;
-        setCursol();
-        setValue();
         active = Resources.Load<Sprite>("scrollbar_active");
         normal = Resources.Load<Sprite>("scrollbar_selection");
+        setCursol();
+        setValue();
         selectDialogClose();
     }
 
