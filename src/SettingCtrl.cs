@@ -77,7 +77,7 @@ public class SettingCtrl : MonoBehaviour
             if (Common.isDialogDisp == true)
             {
                 // Dialog row 0 confirms the reset to defaults; any other value cancels it.
-                if (Common.dialogCsol == 0)
+                if (Common.dialogCsol == (int)DIALOG_CSOL.YES)
                 {
                     // Closing first clears isDialogDisp, so the next pass of this method handles
                     // keys as menu input again.
@@ -105,7 +105,7 @@ public class SettingCtrl : MonoBehaviour
                 {
                     // The dialog opens on row 0, the confirm button, before its buttons are
                     // highlighted.
-                    Common.dialogCsol = 0;
+                    Common.dialogCsol = (int)DIALOG_CSOL.YES;
                     selectDialogOpen();
                     dialogButtonSet();
                     setValue();
@@ -164,7 +164,7 @@ public class SettingCtrl : MonoBehaviour
             // ダイアログが開いている場合は上にある項目選択
             if (Common.isDialogDisp == true)
             {
-                Common.dialogCsol = 0;
+                Common.dialogCsol = (int)DIALOG_CSOL.YES;
                 dialogButtonSet();
             }
             // 設定メニュー
@@ -188,7 +188,7 @@ public class SettingCtrl : MonoBehaviour
             // ダイアログが開いている場合は下にある項目選択
             if (Common.isDialogDisp == true)
             {
-                Common.dialogCsol = 1;
+                Common.dialogCsol = (int)DIALOG_CSOL.NO;
                 dialogButtonSet();
             }
             // 設定メニュー
@@ -226,7 +226,7 @@ public class SettingCtrl : MonoBehaviour
             float value = 0.1f;
 
             // 文字送りの速さ
-            if (Common.settingCsol == 0)
+            if (Common.settingCsol == (int)SETTING_CSOL.MESSAGE_SPEED)
             {
                 Common.messageSpeed -= value;
                 if (Common.messageSpeed < 0.0f)
@@ -235,7 +235,7 @@ public class SettingCtrl : MonoBehaviour
                 }
             }
             // 自動再生の早さ
-            else if (Common.settingCsol == 1)
+            else if (Common.settingCsol == (int)SETTING_CSOL.AUTO_MESSAGE_SPEED)
             {
                 Common.autoMessageSpeed -= value;
                 if (Common.autoMessageSpeed < 0.0f)
@@ -244,25 +244,25 @@ public class SettingCtrl : MonoBehaviour
                 }
             }
             // 未読テキストスキップ
-            else if (Common.settingCsol == 2)
+            else if (Common.settingCsol == (int)SETTING_CSOL.SKIP_READ)
             {
                 // On the toggle rows, left always selects yes and right always selects no,
                 // regardless of the current value.
                 Common.isNoReadSkip = true;
             }
             // メッセージ表示速度調整
-            else if (Common.settingCsol == 3)
+            else if (Common.settingCsol == (int)SETTING_CSOL.MESSAGE_EFFECT)
             {
                 Common.isUseEffect = true;
             }
             // 選択肢が出たら停止
 
-            else if (Common.settingCsol == 4)
+            else if (Common.settingCsol == (int)SETTING_CSOL.SELECT_STOP)
             {
                 Common.isSelectSkip = true;
             }
             // BGM音量
-            else if (Common.settingCsol == 5)
+            else if (Common.settingCsol == (int)SETTING_CSOL.BGM_VOLUME)
             {
                 Common.bgmVolume -= value;
                 if (Common.bgmVolume < 0.0f)
@@ -274,7 +274,7 @@ public class SettingCtrl : MonoBehaviour
                 valraLinCtrl.bgmVolume();
             }
             // ボイス音量
-            else if (Common.settingCsol == 6)
+            else if (Common.settingCsol == (int)SETTING_CSOL.VOICE_VOLUME)
             {
                 Common.voiceVolume -= value;
                 if (Common.voiceVolume < 0.0f)
@@ -283,7 +283,7 @@ public class SettingCtrl : MonoBehaviour
                 }
             }
             // SE音量
-            else if (Common.settingCsol == 7)
+            else if (Common.settingCsol == (int)SETTING_CSOL.SE_VOLUME)
             {
                 Common.seVolume -= value;
                 if (Common.seVolume < 0.0f)
@@ -292,7 +292,7 @@ public class SettingCtrl : MonoBehaviour
                 }
             }
             // ウインドウ透過度
-            else if (Common.settingCsol == 8)
+            else if (Common.settingCsol == (int)SETTING_CSOL.TEXT_WINDOW_OPACITY)
             {
                 Common.textWindowOpacity -= value;
                 if (Common.textWindowOpacity < 0.0f)
@@ -301,7 +301,7 @@ public class SettingCtrl : MonoBehaviour
                 }
             }
             // 画面サイズ
-            else if(Common.settingCsol == 9)
+            else if(Common.settingCsol == (int)SETTING_CSOL.SCREEN_SIZE)
             {
                 // Left on row 9 selects full screen (yes) and right selects windowed, matching the
                 // yes/no layout.
@@ -325,7 +325,7 @@ public class SettingCtrl : MonoBehaviour
             float value = 0.1f;
 
             // 文字送りの速さ
-            if (Common.settingCsol == 0)
+            if (Common.settingCsol == (int)SETTING_CSOL.MESSAGE_SPEED)
             {
                 Common.messageSpeed += value;
                 if (Common.messageSpeed > 1.0f)
@@ -334,7 +334,7 @@ public class SettingCtrl : MonoBehaviour
                 }
             }
             // 自動再生の早さ
-            else if (Common.settingCsol == 1)
+            else if (Common.settingCsol == (int)SETTING_CSOL.AUTO_MESSAGE_SPEED)
             {
                 Common.autoMessageSpeed += value;
                 if (Common.autoMessageSpeed > 1.0f)
@@ -343,22 +343,22 @@ public class SettingCtrl : MonoBehaviour
                 }
             }
             // 未読テキストスキップ
-            else if (Common.settingCsol == 2)
+            else if (Common.settingCsol == (int)SETTING_CSOL.SKIP_READ)
             {
                 Common.isNoReadSkip = false;
             }
             // メッセージ表示速度調整
-            else if (Common.settingCsol == 3)
+            else if (Common.settingCsol == (int)SETTING_CSOL.MESSAGE_EFFECT)
             {
                 Common.isUseEffect = false;
             }
             // 選択肢が出たら停止
-            else if (Common.settingCsol == 4)
+            else if (Common.settingCsol == (int)SETTING_CSOL.SELECT_STOP)
             {
                 Common.isSelectSkip = false;
             }
             // BGM音量
-            else if (Common.settingCsol == 5)
+            else if (Common.settingCsol == (int)SETTING_CSOL.BGM_VOLUME)
             {
                 Common.bgmVolume += value;
                 if (Common.bgmVolume > 1.0f)
@@ -368,7 +368,7 @@ public class SettingCtrl : MonoBehaviour
                 valraLinCtrl.bgmVolume();
             }
             // ボイス音量
-            else if (Common.settingCsol == 6)
+            else if (Common.settingCsol == (int)SETTING_CSOL.VOICE_VOLUME)
             {
                 Common.voiceVolume += value;
                 if (Common.voiceVolume > 1.0f)
@@ -377,7 +377,7 @@ public class SettingCtrl : MonoBehaviour
                 }
             }
             // SE音量
-            else if (Common.settingCsol == 7)
+            else if (Common.settingCsol == (int)SETTING_CSOL.SE_VOLUME)
             {
                 Common.seVolume += value;
                 if (Common.seVolume > 1.0f)
@@ -386,7 +386,7 @@ public class SettingCtrl : MonoBehaviour
                 }
             }
             // ウインドウ透過度
-            else if (Common.settingCsol == 8)
+            else if (Common.settingCsol == (int)SETTING_CSOL.TEXT_WINDOW_OPACITY)
             {
                 Common.textWindowOpacity += value;
                 if(Common.textWindowOpacity > 1.0f)
@@ -395,7 +395,7 @@ public class SettingCtrl : MonoBehaviour
                 }
             }
             // 画面サイズ
-            else if(Common.settingCsol == 9)
+            else if(Common.settingCsol == (int)SETTING_CSOL.SCREEN_SIZE)
             {
                 Screen.fullScreen = false;
             }
@@ -431,8 +431,8 @@ public class SettingCtrl : MonoBehaviour
     {
         // Slider indexes equal row numbers; rows 2 to 4 and 9 use the yes/no button arrays at
         // SETTING_CSOL indexes instead.
-        sliderCtrl[0].value = Common.messageSpeed;
-        sliderCtrl[1].value = Common.autoMessageSpeed;
+        sliderCtrl[(int)SETTING_CSOL.MESSAGE_SPEED].value = Common.messageSpeed;
+        sliderCtrl[(int)SETTING_CSOL.AUTO_MESSAGE_SPEED].value = Common.autoMessageSpeed;
         if(Common.isNoReadSkip) 
         {
             yesButton[(int)SETTING_CSOL.SKIP_READ].set(BUTTON_STATUS.SELECTED);
@@ -463,10 +463,10 @@ public class SettingCtrl : MonoBehaviour
             yesButton[(int)SETTING_CSOL.SELECT_STOP].set(BUTTON_STATUS.NORMAL);
             noButton[(int)SETTING_CSOL.SELECT_STOP].set(BUTTON_STATUS.SELECTED);
         }
-        sliderCtrl[5].value = Common.bgmVolume;
-        sliderCtrl[6].value = Common.voiceVolume;
-        sliderCtrl[7].value = Common.seVolume;
-        sliderCtrl[8].value = Common.textWindowOpacity;
+        sliderCtrl[(int)SETTING_CSOL.BGM_VOLUME].value = Common.bgmVolume;
+        sliderCtrl[(int)SETTING_CSOL.VOICE_VOLUME].value = Common.voiceVolume;
+        sliderCtrl[(int)SETTING_CSOL.SE_VOLUME].value = Common.seVolume;
+        sliderCtrl[(int)SETTING_CSOL.TEXT_WINDOW_OPACITY].value = Common.textWindowOpacity;
 
         // The screen row reads Screen.fullScreen directly rather than a stored setting.
         if(Screen.fullScreen)
@@ -583,7 +583,7 @@ public class SettingCtrl : MonoBehaviour
     {
         // The value argument is ignored; the slider is read directly. Since FixedUpdate writes
         // Common back into the sliders, these callbacks also fire from that refresh.
-        Common.messageSpeed = sliderCtrl[0].value;
+        Common.messageSpeed = sliderCtrl[(int)SETTING_CSOL.MESSAGE_SPEED].value;
 
         Common.settingCsol = (int)SETTING_CSOL.MESSAGE_SPEED;
         setCursol();
@@ -591,7 +591,7 @@ public class SettingCtrl : MonoBehaviour
 
     public void autoMessageSpeedValueChange(float value)
     {
-        Common.autoMessageSpeed = sliderCtrl[1].value;
+        Common.autoMessageSpeed = sliderCtrl[(int)SETTING_CSOL.AUTO_MESSAGE_SPEED].value;
 
         Common.settingCsol = (int)SETTING_CSOL.AUTO_MESSAGE_SPEED;
         setCursol();
@@ -599,7 +599,7 @@ public class SettingCtrl : MonoBehaviour
 
     public void bgmVolumeValueChange(float value)
     {
-        Common.bgmVolume = sliderCtrl[5].value;
+        Common.bgmVolume = sliderCtrl[(int)SETTING_CSOL.BGM_VOLUME].value;
         valraLinCtrl.bgmVolume();
 
         Common.settingCsol = (int)SETTING_CSOL.BGM_VOLUME;
@@ -608,7 +608,7 @@ public class SettingCtrl : MonoBehaviour
 
     public void voiceVolumeValueChange(float value)
     {
-        Common.voiceVolume = sliderCtrl[6].value;
+        Common.voiceVolume = sliderCtrl[(int)SETTING_CSOL.VOICE_VOLUME].value;
         valraLinCtrl.voiceVolume();
 
         Common.settingCsol = (int)SETTING_CSOL.VOICE_VOLUME;
@@ -619,7 +619,7 @@ public class SettingCtrl : MonoBehaviour
     {
         Debug.Log("##Common.seVolume:" + Common.seVolume.ToString());
 
-        Common.seVolume = sliderCtrl[7].value;
+        Common.seVolume = sliderCtrl[(int)SETTING_CSOL.SE_VOLUME].value;
         valraLinCtrl.seVolume();
 
         Common.settingCsol = (int)SETTING_CSOL.SE_VOLUME;
@@ -630,7 +630,7 @@ public class SettingCtrl : MonoBehaviour
     {
         Debug.Log("##Common.textWindowOpacity:" + Common.textWindowOpacity.ToString());
 
-        Common.textWindowOpacity = sliderCtrl[8].value;
+        Common.textWindowOpacity = sliderCtrl[(int)SETTING_CSOL.TEXT_WINDOW_OPACITY].value;
         valraLinCtrl.setMessageWindowOpacity();
 
         Common.settingCsol = (int)SETTING_CSOL.TEXT_WINDOW_OPACITY;
