@@ -41,7 +41,7 @@ public class TitleCtrl : MonoBehaviour
             if (Common.isDialogDisp == true)
             {
                 // ダイアログ1
-                Common.dialogCsol = 0;
+                Common.dialogCsol = (int)DIALOG_CSOL.YES;
                 dialogButtonSet();
             }
             else
@@ -65,7 +65,7 @@ public class TitleCtrl : MonoBehaviour
             if (Common.isDialogDisp == true)
             {
                 // ダイアログ2
-                Common.dialogCsol = 1;
+                Common.dialogCsol = (int)DIALOG_CSOL.NO;
                 dialogButtonSet();                
             }
             else
@@ -86,7 +86,7 @@ public class TitleCtrl : MonoBehaviour
             if (Common.isDialogDisp == true)
             {
                 // dialogCsol 0 confirms quitting; any other value cancels.
-                if (Common.dialogCsol == 0)
+                if (Common.dialogCsol == (int)DIALOG_CSOL.YES)
                 {
                     // 終了
                     Common.titleMode     = TITLE_MODE.TO_END;
@@ -109,7 +109,7 @@ public class TitleCtrl : MonoBehaviour
                 switch (Common.titleCsol)
                 {
                     // はじめから
-                    case 0:
+                    case (int)TITLE_CSOL.START:
                         Common.titleMode = TITLE_MODE.TO_START;
                         Common.titleCount = 0;
                         // A new game clears history and turns off backlog, skip and auto modes so
@@ -120,17 +120,17 @@ public class TitleCtrl : MonoBehaviour
                         Common.isAutoMode = false;
                         break;
                     // つづきから
-                    case 1:
+                    case (int)TITLE_CSOL.CONTINUE:
                         Common.titleMode = TITLE_MODE.TO_CONTINUE;
                         Common.titleCount = 0;
                         break;
                     // 設定
-                    case 2:
+                    case (int)TITLE_CSOL.SETTING:
                         Common.titleMode     = TITLE_MODE.TO_SETTING;
                         Common.titleCount    = 0;
                         break;
                     // 言語選択ダイアログ
-                    case 3:
+                    case (int)TITLE_CSOL.LANG:
                         Common.titleMode     = TITLE_MODE.TO_LANG;
                         Common.titleCount    = 0;
                         // The language dialog uses its own flag, so up/down keys do not move its
@@ -138,21 +138,21 @@ public class TitleCtrl : MonoBehaviour
                         Common.isLangDialogDisp = true;
                         // Value 1 here only highlights the no button; dialogButtonSet uses 0 and 1
                         // for the quit dialog and 2, 3 and above for en, ja and zh.
-                        Common.dialogCsol    = 1;
+                        Common.dialogCsol    = (int)DIALOG_CSOL.NO;
                         dialogButtonSet();
                         break;
                     // CG鑑賞
-                    case 4:
+                    case (int)TITLE_CSOL.CG:
                         Common.titleMode = TITLE_MODE.TO_CG;
                         Common.titleCount = 0;
                         break;
                     // 終了確認ダイアログ
-                    case 5:
+                    case (int)TITLE_CSOL.END:
                         Common.titleMode     = TITLE_MODE.TO_DIALOG;
                         Common.titleCount    = 0;
                         Common.isDialogDisp  = true;
                         // The quit dialog opens on row 0, the confirm button.
-                        Common.dialogCsol    = 0;
+                        Common.dialogCsol    = (int)DIALOG_CSOL.YES;
                         dialogButtonSet();
                         break;
                     default:
@@ -189,23 +189,23 @@ public class TitleCtrl : MonoBehaviour
 
         // Values 0 and 1 drive the quit dialog buttons; 2 is en, 3 is ja, and any other value
         // selects zh.
-        if (Common.dialogCsol == 0)
+        if (Common.dialogCsol == (int)DIALOG_CSOL.YES)
         {
             okButton.set(BUTTON_STATUS.SELECTED);
             noButton.set(BUTTON_STATUS.NORMAL);
         }
-        else if (Common.dialogCsol == 1)
+        else if (Common.dialogCsol == (int)DIALOG_CSOL.NO)
         {
             okButton.set(BUTTON_STATUS.NORMAL);
             noButton.set(BUTTON_STATUS.SELECTED);
         }
-        else if (Common.dialogCsol == 2)
+        else if (Common.dialogCsol == (int)DIALOG_CSOL.EN)
         {
             enButton.set(BUTTON_STATUS.SELECTED);
             jpButton.set(BUTTON_STATUS.NORMAL);
             zhButton.set(BUTTON_STATUS.NORMAL);
         }
-        else if (Common.dialogCsol == 3)
+        else if (Common.dialogCsol == (int)DIALOG_CSOL.JP)
         {
             enButton.set(BUTTON_STATUS.NORMAL);
             jpButton.set(BUTTON_STATUS.SELECTED);
