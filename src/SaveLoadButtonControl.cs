@@ -144,10 +144,10 @@ public class SaveLoadButtonControl : MonoBehaviour {
 				
 		// Only the left button continues; a click arriving while the right or middle button is
 		// held is ignored.
-		if (Input.GetMouseButton(1)==true) {
+		if (Input.GetMouseButton((int)MOUSE_BUTTON.R_MOUSE)==true) {
 			return;
 		}
-		if (Input.GetMouseButton(2)==true) {
+		if (Input.GetMouseButton((int)MOUSE_BUTTON.CENTER_MOUSE)==true) {
 			return;
 		}		
 		
@@ -192,13 +192,13 @@ public class SaveLoadButtonControl : MonoBehaviour {
 			// slot number.
 			int csol = no;
 			
-			// Page 2 can't be saved to; it only holds slots 18..26 for loading.
-			if (Common.savepage==2) {
+			// The autosave page can't be saved to; it only holds slots 18..26 for loading.
+			if (Common.savepage==(int)SAVEPAGE.AUTO) {
 				return;
 			}
 			
-			// Page 1 moves the slot up by 9: button 4 becomes data13.
-			if (Common.savepage==1) {
+			// Page 2 moves the slot up by 9: button 4 becomes data13.
+			if (Common.savepage==(int)SAVEPAGE.PAGE2) {
 				no+=9;
 			}
 			
@@ -219,18 +219,18 @@ public class SaveLoadButtonControl : MonoBehaviour {
 		} else {
 			
 			// An empty slot on the load screen does nothing. The slot number is 9 × page + button,
-			// so button 3 on page 2 loads data21.
+			// so button 3 on the autosave page loads data21.
 			if (wAdvSystem.saveLoadCtrl.isSaveDataExsit(no)==true) {
 				
-				if (Common.savepage==0) {
+				if (Common.savepage==(int)SAVEPAGE.PAGE1) {
 					Common.saveDataNo = no;
 				}
 
-				if (Common.savepage==1) {
+				if (Common.savepage==(int)SAVEPAGE.PAGE2) {
 					Common.saveDataNo = 9 + no;
 				}
 
-				if (Common.savepage==2) {
+				if (Common.savepage==(int)SAVEPAGE.AUTO) {
 					Common.saveDataNo = 18 + no;
 				}
 

@@ -66,15 +66,15 @@ public class SaveLoadCtrl : MonoBehaviour
 		if(Common.advSceneType != Common.nextAdvSceneType){return;}
 		switch(Common.savepage)
 		{
-			case 0: 
+			case (int)SAVEPAGE.PAGE1: 
 				var list1 = page1List; 
 				screenShotNo = 0; 
 				break;
-			case 1: 
+			case (int)SAVEPAGE.PAGE2: 
 				var list2 = page2List; 
 				screenShotNo = 9; 
 				break;
-			case 2: 
+			case (int)SAVEPAGE.AUTO: 
 				var list3 = autoList;
 				screenShotNo = 18; 
 				break;
@@ -91,8 +91,8 @@ public class SaveLoadCtrl : MonoBehaviour
 			var saveNo = no;
 			// The autosave page can only be loaded from, so save mode ignores every later key on
 			// this page, including page keys and Esc.
-			if (Common.savepage == 2) return; // オートセーブのページではセーブを行わない
-			if (Common.savepage == 1) no += 9; // ページ2を選択した場合
+			if (Common.savepage == (int)SAVEPAGE.AUTO) return; // オートセーブのページではセーブを行わない
+			if (Common.savepage == (int)SAVEPAGE.PAGE2) no += 9; // ページ2を選択した場合
 			// isSaveDataExsit picks the list by the current page, so it takes the page-local index
 			// saveNo, not the page-offset no.
 			if (!isSaveDataExsit(saveNo))
@@ -114,13 +114,13 @@ public class SaveLoadCtrl : MonoBehaviour
 		if (Common.keyF1)
 		{
 			wAdvSystemCtrl.seClick();
-			Common.savepage = 0;
+			Common.savepage = (int)SAVEPAGE.PAGE1;
 			setUpUI();
 		}
 		else if (Common.keyF2)
 		{
 			wAdvSystemCtrl.seClick();
-			Common.savepage = 1;
+			Common.savepage = (int)SAVEPAGE.PAGE2;
 			setUpUI();
 		}
 		else if (Common.keyF3) // ロードモードのときだけ
@@ -129,7 +129,7 @@ public class SaveLoadCtrl : MonoBehaviour
 			if (!Common.isSaveMode)
 			{
 				wAdvSystemCtrl.seClick();
-				Common.savepage = 2;
+				Common.savepage = (int)SAVEPAGE.AUTO;
 				setUpUI();
 			}
 		}
@@ -139,7 +139,7 @@ public class SaveLoadCtrl : MonoBehaviour
 			wAdvSystemCtrl.seMouseOver();
 			if (Common.isDialogDisp)        // ダイヤログモードなら
 			{
-				Common.dialogCsol = 0;
+				Common.dialogCsol = (int)DIALOG_CSOL.YES;
 				dialogButtonSet();
 			}
 			else
@@ -159,7 +159,7 @@ public class SaveLoadCtrl : MonoBehaviour
 			wAdvSystemCtrl.seMouseOver();
 			if (Common.isDialogDisp)
 			{
-				Common.dialogCsol = 1;   // ダイヤログモードなら
+				Common.dialogCsol = (int)DIALOG_CSOL.NO;   // ダイヤログモードなら
 				dialogButtonSet();
 			}
 			else
@@ -207,7 +207,7 @@ public class SaveLoadCtrl : MonoBehaviour
 			// 編集終了モードにして値を確定する。
 			if (Common.isDialogDisp)
 			{
-				if (0 == Common.dialogCsol) { onYesTap(); }
+				if ((int)DIALOG_CSOL.YES == Common.dialogCsol) { onYesTap(); }
 				else { onNoTap(); }
 			}
 			// セレクトモードなら
@@ -220,12 +220,12 @@ public class SaveLoadCtrl : MonoBehaviour
 
 				if (Common.isSaveMode)
 				{
-					if (Common.savepage == 2) return; // オートセーブのページではセーブを行わない
+					if (Common.savepage == (int)SAVEPAGE.AUTO) return; // オートセーブのページではセーブを行わない
 
 					// Files are numbered across pages: page one is 0 to 8, page two 9 to 17 and
 					// autosave 18 to 26. Slot 4 on page two saves as data13 with screenshot
 					// save13.png.
-					if (Common.savepage == 1) no += 9;
+					if (Common.savepage == (int)SAVEPAGE.PAGE2) no += 9;
 					Common.saveDataNo = no;
 
 					// Overwriting asks first and the dialog's Yes carries it out using
@@ -249,13 +249,13 @@ public class SaveLoadCtrl : MonoBehaviour
 				}
 				else if (isSaveDataExsit(no))
 				{
-					if (Common.savepage == 0){
+					if (Common.savepage == (int)SAVEPAGE.PAGE1){
 						Common.saveDataNo = no;
 					}
-					if(Common.savepage == 1){
+					if(Common.savepage == (int)SAVEPAGE.PAGE2){
 						Common.saveDataNo = 9 + no;
 					}
-					if(Common.savepage == 2){
+					if(Common.savepage == (int)SAVEPAGE.AUTO){
 						Common.saveDataNo = 18 + no;
 					}
 					openSelectDialog();			// 「ロードしますか？」と確認ダイアログを開く。
@@ -375,8 +375,8 @@ public class SaveLoadCtrl : MonoBehaviour
 				  {newIndex = 9 + i; newDate = list[i].saveDate;}
 			}
 
-    		Common.savepage = 0;
-    		if (newIndex >= 9 && newIndex < 18) Common.savepage = 1;
+    		Common.savepage = (int)SAVEPAGE.PAGE1;
+    		if (newIndex >= 9 && newIndex < 18) Common.savepage = (int)SAVEPAGE.PAGE2;
     	} 
 	}
 	/// <summary>
@@ -387,9 +387,9 @@ public class SaveLoadCtrl : MonoBehaviour
 		loadTitleObject.SetActive(!Common.isSaveMode);
 		saveTitleObject.SetActive(Common.isSaveMode);
 
-		page1ButtonCtrl.set(Common.savepage == 0 ? BUTTON_STATUS.CLICK : BUTTON_STATUS.NORMAL);
-		page2ButtonCtrl.set(Common.savepage == 1 ? BUTTON_STATUS.CLICK : BUTTON_STATUS.NORMAL);
-		autoButtonCtrl.set(Common.savepage == 2 ? BUTTON_STATUS.CLICK : BUTTON_STATUS.NORMAL);
+		page1ButtonCtrl.set(Common.savepage == (int)SAVEPAGE.PAGE1 ? BUTTON_STATUS.CLICK : BUTTON_STATUS.NORMAL);
+		page2ButtonCtrl.set(Common.savepage == (int)SAVEPAGE.PAGE2 ? BUTTON_STATUS.CLICK : BUTTON_STATUS.NORMAL);
+		autoButtonCtrl.set(Common.savepage == (int)SAVEPAGE.AUTO ? BUTTON_STATUS.CLICK : BUTTON_STATUS.NORMAL);
 
     	// 最新データ書き込み箇所の検出
 		var list = page1List;
@@ -397,7 +397,7 @@ public class SaveLoadCtrl : MonoBehaviour
       	// nothing exists.
       	int newIndex = -1;
       	string newDate = "";
-      	if(Common.savepage == 2){
+      	if(Common.savepage == (int)SAVEPAGE.AUTO){
 			// オートロードのみ検出
 			list = autoList;
 			for (int i = 0; i < 9; i++)
@@ -434,15 +434,15 @@ public class SaveLoadCtrl : MonoBehaviour
 				}
 			}
 			// 選択中のページを見てそこに表示できるようにする
-			if(Common.savepage == 0 && newIndex >= 9) newIndex = -1;
-			if(Common.savepage == 1 && newIndex < 9) newIndex = -1;
-			if(Common.savepage == 1) newIndex -= 9; // ページ指定を渡す場合は差し引きが必要
+			if(Common.savepage == (int)SAVEPAGE.PAGE1 && newIndex >= 9) newIndex = -1;
+			if(Common.savepage == (int)SAVEPAGE.PAGE2 && newIndex < 9) newIndex = -1;
+			if(Common.savepage == (int)SAVEPAGE.PAGE2) newIndex -= 9; // ページ指定を渡す場合は差し引きが必要
 		}
 
       	switch(Common.savepage){
-      		case 0: list = page1List; break;
-      		case 1: list = page2List; break;
-      		case 2: list = autoList; break;
+      		case (int)SAVEPAGE.PAGE1: list = page1List; break;
+      		case (int)SAVEPAGE.PAGE2: list = page2List; break;
+      		case (int)SAVEPAGE.AUTO: list = autoList; break;
       	}
 
     	for (int i = 0; i < 9; i++)
@@ -468,7 +468,7 @@ public class SaveLoadCtrl : MonoBehaviour
 	/// </summary>
 	public void setCursolYesNo()
 	{
-		if (0 == Common.dialogCsol)
+		if ((int)DIALOG_CSOL.YES == Common.dialogCsol)
 		{
 			yesButton.set(BUTTON_STATUS.SELECTED);
 			noButton.set(BUTTON_STATUS.NORMAL);
@@ -488,9 +488,9 @@ public class SaveLoadCtrl : MonoBehaviour
 		var list = page1List;
 		switch(Common.savepage)
 		{
-			case 0: list = page1List; break;
-			case 1: list = page2List; break;
-			case 2: list = autoList; break;
+			case (int)SAVEPAGE.PAGE1: list = page1List; break;
+			case (int)SAVEPAGE.PAGE2: list = page2List; break;
+			case (int)SAVEPAGE.AUTO: list = autoList; break;
 		}
 
 		// Each button is reset first so that exactly one slot shows as selected.
@@ -518,9 +518,9 @@ public class SaveLoadCtrl : MonoBehaviour
 		// preview file follows the same numbering as the save files.
 		List<SaveInfoData> list = page1List;
 		switch(Common.savepage){
-			case 0: list = page1List; screenShotNo = 0; break;
-			case 1: list = page2List; screenShotNo = 9; break;
-			case 2: list = autoList; screenShotNo = 18; break;
+			case (int)SAVEPAGE.PAGE1: list = page1List; screenShotNo = 0; break;
+			case (int)SAVEPAGE.PAGE2: list = page2List; screenShotNo = 9; break;
+			case (int)SAVEPAGE.AUTO: list = autoList; screenShotNo = 18; break;
 		}
 		// 配列の管轄外に飛ばないようにしないと落ちるので
 		if (selectNo >= 0 && selectNo < 9 && list[selectNo].isExist)
@@ -654,7 +654,7 @@ public class SaveLoadCtrl : MonoBehaviour
 		Common.isDialogDisp = true;
 		Common.isPlayReCollectionMode = false; // ダイアログ表示中は鑑賞モードを解除
 		// ダイアログの「はい」「やめる」カーソルポジション初期化
-		Common.dialogCsol = 0;
+		Common.dialogCsol = (int)DIALOG_CSOL.YES;
 		dialogButtonSet();
 	}
 
@@ -676,9 +676,9 @@ public class SaveLoadCtrl : MonoBehaviour
 		var list = page1List;
 		switch(Common.savepage)
 		{
-			case 0: list = page1List; break;
-			case 1: list = page2List; break;
-			case 2: list = autoList; break;
+			case (int)SAVEPAGE.PAGE1: list = page1List; break;
+			case (int)SAVEPAGE.PAGE2: list = page2List; break;
+			case (int)SAVEPAGE.AUTO: list = autoList; break;
 		}
 
 		// no must be a page-local index from 0 to 8; the page comes from Common.savepage.
