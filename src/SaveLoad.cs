@@ -62,10 +62,9 @@ public class SaveLoad : MonoBehaviour {
 			systemSaveData.passingMovie.Add( Common.passingMovie[i] );
 		}
 
-		string saveData2 = JsonUtility.ToJson(systemSaveData);
 		// WriteAllText replaces the whole file in one call; a failed write throws to the caller
 		// and leaves Common unchanged.
-		File.WriteAllText(systemSaveDataFname, saveData2);
+		File.WriteAllText(systemSaveDataFname, JsonUtility.ToJson(systemSaveData));
 		Debug.Log("<color=lime>SYSTWM_DATA SAVE:"+systemSaveDataFname+"</color>");
 
 							
@@ -84,10 +83,9 @@ public class SaveLoad : MonoBehaviour {
 			Common.passingMovie = new List<string>();
 			return;
 		}
-		string testRead = File.ReadAllText(systemSaveDataFname);
 		// Fields missing from older JSON keep SaveSystemData's defaults, because JsonUtility only
 		// overwrites fields present in the text.
-		systemSaveData = JsonUtility.FromJson<SaveSystemData>(testRead);
+		systemSaveData = JsonUtility.FromJson<SaveSystemData>(File.ReadAllText(systemSaveDataFname));
 
 		WAdvSystem.instance.language = systemSaveData.language;
 		
@@ -188,12 +186,10 @@ public class SaveLoad : MonoBehaviour {
 			SaveData.historyData.Add( Common.historyData[i] );
 		}
 		
-		// The local string shadows the static field SaveData, so the field name must not be used
-		// to mean this string.
-		string saveData = JsonUtility.ToJson(SaveData);		
-		File.WriteAllText(saveFileName, saveData);
+		string json = JsonUtility.ToJson(SaveData);		
+		File.WriteAllText(saveFileName, json);
 		Debug.Log("<color=lime>DATA SAVE:"+saveFileName+"</color>");
-		Debug.Log("json:"+saveData);
+		Debug.Log("json:"+json);
 				
 		// Records the path of the most recent slot save.
 		Common.saveFileString = saveFileName; 
@@ -212,9 +208,7 @@ public class SaveLoad : MonoBehaviour {
 			return;
 		}
 			
-		string testRead = File.ReadAllText(readFileName);
-				
-		SaveData = JsonUtility.FromJson<SaveData>(testRead);
+		SaveData = JsonUtility.FromJson<SaveData>(File.ReadAllText(readFileName));
 
 		Common.nowSceneName = languageSceneName(SaveData.nowSceneName);
 		Common.nowSceneLineNo = SaveData.nowSceneLineNo;
@@ -256,31 +250,29 @@ public class SaveLoad : MonoBehaviour {
 	/// <summary>
 	/// The scene name without its language suffix.
 	/// </summary>
-	static public string baseSceneName(string newSceName) {
+	static public string baseSceneName(string sceneName) {
 		// Any language suffix is removed, so a scene saved as "m001_en" becomes "m001".
-		Match ma = Regex.Match(newSceName, "^(.*)(_en|_zh|_cn)$");
-		if (ma.Success == true)
+		Match match = Regex.Match(sceneName, "^(.*)(_en|_zh|_cn)$");
+		if (match.Success == true)
 		{
-		    newSceName = ma.Groups[1].Value;
+		    sceneName = match.Groups[1].Value;
 		}
-		return newSceName;
+		return sceneName;
 	}
 
 	/// <summary>
 	/// The scene's name in the current language.
 	/// </summary>
 	static public string languageSceneName(string sceneName) {
-		string newSceName = baseSceneName(sceneName);
-		string language = WAdvSystem.instance.language;
+		string baseName = baseSceneName(sceneName);
 		// The suffix is rebuilt for the current language: "m001" becomes "m001_en" for "en",
 		// "m001_zh" for "zh", and plain "m001" for any other value.
-		string sceneSuffix = language switch
+		return WAdvSystem.instance.language switch
 		{
-		    "en" => newSceName + "_en",
-		    "zh" => newSceName + "_zh",
-		    _ => newSceName
+		    "en" => baseName + "_en",
+		    "zh" => baseName + "_zh",
+		    _ => baseName
 		};
-		return sceneSuffix;
 	}
 	
 	/// <summary>
@@ -297,10 +289,9 @@ public class SaveLoad : MonoBehaviour {
 			return false;
 		}
 	                	
-		string testRead = File.ReadAllText(readFileName);
 		// This overwrites the shared static SaveData, so a preview check replaces whatever slot
 		// data was last loaded or saved.
-		SaveData = JsonUtility.FromJson<SaveData>(testRead);
+		SaveData = JsonUtility.FromJson<SaveData>(File.ReadAllText(readFileName));
 					
 		Common.saveInfo.isExist = true;
 		Common.saveInfo.saveDate = SaveData.saveDate;
