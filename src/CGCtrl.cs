@@ -53,24 +53,22 @@ public class CGCtrl : MonoBehaviour
     {
         // Thumbnails can be swapped out by a bundle named "thumbs" in StreamingAssets. Without
         // that file the sprites assigned in the scene stay as they are.
-        string ThumbArchive = Path.Combine(Application.streamingAssetsPath, "thumbs");
-        if (File.Exists(ThumbArchive))
+        string thumbsPath = Path.Combine(Application.streamingAssetsPath, "thumbs");
+        if (File.Exists(thumbsPath))
         {
-            AssetBundle Archive = AssetBundle.LoadFromFile(ThumbArchive);
-            foreach (CgRecollectionButtonControl CGButton in buttonCtrl)
+            AssetBundle thumbs = AssetBundle.LoadFromFile(thumbsPath);
+            foreach (CgRecollectionButtonControl cgButton in buttonCtrl)
             {
-                Image TempBase = CGButton.baseCGObject.GetComponent<Image>();
-                Image TempRelase = CGButton.baseReObject.GetComponent<Image>();
+                Image cgBaseImage = cgButton.baseCGObject.GetComponent<Image>();
+                Image reBaseImage = cgButton.baseReObject.GetComponent<Image>();
                 // The bundle is searched by the current sprite's name, so each replacement asset
                 // must share its name with the placeholder sprite in the scene.
-                Sprite SpriteBase = Archive.LoadAsset<Sprite>(TempBase.sprite.name);
-                Sprite SpriteRelase = Archive.LoadAsset<Sprite>(TempRelase.sprite.name);
-                TempBase.sprite = SpriteBase;
-                TempRelase.sprite = SpriteRelase;
+                cgBaseImage.sprite = thumbs.LoadAsset<Sprite>(cgBaseImage.sprite.name);
+                reBaseImage.sprite = thumbs.LoadAsset<Sprite>(reBaseImage.sprite.name);
             }
             // Unload(false) frees the bundle itself but keeps the sprites already loaded, which
             // are still referenced by the button images.
-            Archive.Unload(false);
+            thumbs.Unload(false);
         }
 
         setCursol();
@@ -89,7 +87,7 @@ public class CGCtrl : MonoBehaviour
         wAdvSystemCtrl.messageWindowInit();
         // Once a CG has been opened, the grid stops reacting to keys until the title side changes
         // the mode again. The reset lines above still run on every step.
-        if ((Common.titleMode == TITLE_MODE.TO_CG_START))
+        if (Common.titleMode == TITLE_MODE.TO_CG_START)
         {
             return;
         }

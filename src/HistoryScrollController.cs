@@ -47,11 +47,6 @@ public class HistoryScrollController : MonoBehaviour, IEnhancedScrollerDelegate 
 			if (view.active) ((ScrollCellView)view).SetData(_data[view.dataIndex]);
 		};
 
-		_scroller.cellViewInstantiated += (scroller, view) =>
-		{
-			var cellView = (ScrollCellView)view;
-		};
-
 		_scroller.Delegate = this;
 		_scroller.ReloadData();
 		

@@ -67,15 +67,12 @@ public class SaveLoadCtrl : MonoBehaviour
 		switch(Common.savepage)
 		{
 			case (int)SAVEPAGE.PAGE1: 
-				var list1 = page1List; 
 				screenShotNo = 0; 
 				break;
 			case (int)SAVEPAGE.PAGE2: 
-				var list2 = page2List; 
 				screenShotNo = 9; 
 				break;
 			case (int)SAVEPAGE.AUTO: 
-				var list3 = autoList;
 				screenShotNo = 18; 
 				break;
 		}
@@ -310,7 +307,7 @@ public class SaveLoadCtrl : MonoBehaviour
 		getSaveDataInfo();
 		setUpUI();
 		autoButtonObject.SetActive(false);
-		UnityEngine.Debug.Log(("### INIT SAVE Common.isDialogDisp:" + Common.isDialogDisp));
+		Debug.Log("### INIT SAVE Common.isDialogDisp:" + Common.isDialogDisp);
 	}
 
 	/// <summary>
@@ -327,7 +324,7 @@ public class SaveLoadCtrl : MonoBehaviour
 		// The load screen opens on the page that holds the newest manual save.
 		changeNewDataPage();
 		setUpUI();
-		UnityEngine.Debug.Log(("### INIT LOAD Common.isDialogDisp:" + Common.isDialogDisp));
+		Debug.Log("### INIT LOAD Common.isDialogDisp:" + Common.isDialogDisp);
 	}
 
 	/// <summary>
@@ -697,7 +694,7 @@ public class SaveLoadCtrl : MonoBehaviour
 			wAdvSystemCtrl.bgmStop();		//ロードの場合はBGM停止 
 		}
 		// 実行。
-		btnCtrl[0].GetComponent<SaveLoadButtonControl>().onYesTap();
+		btnCtrl[0].onYesTap();
 	}
 
 	/// <summary>

@@ -22,11 +22,9 @@ namespace EnhancedUI.EnhancedScroller
     public class EnhancedScroller : MonoBehaviour
     {
         public delegate void CellViewVisibilityChangedDelegate(EnhancedScrollerCellView cellView);
-        public delegate void CellViewInstantiated(EnhancedScroller scroller, EnhancedScrollerCellView cellView);
 
         public IEnhancedScrollerDelegate Delegate { get; set; }
         public CellViewVisibilityChangedDelegate cellViewVisibilityChanged;
-        public CellViewInstantiated cellViewInstantiated;
 
         readonly List<EnhancedScrollerCellView> views = new List<EnhancedScrollerCellView>();
         int used;
@@ -57,7 +55,6 @@ namespace EnhancedUI.EnhancedScroller
             view.transform.SetParent(transform);
             views.Add(view);
             used++;
-            cellViewInstantiated?.Invoke(this, view);
             return view;
         }
     }
