@@ -141,7 +141,7 @@ public class SaveLoad : MonoBehaviour {
 		}
 
 		// A file name such as "data4" becomes "<persistentDataPath>/data4.bin"; loadData and
-		// isExsitData build the same path.
+		// isExistData build the same path.
 		string saveFileName = Application.persistentDataPath + "/" + fname + ".bin";
 
 		SaveData = new SaveData();
@@ -278,7 +278,7 @@ public class SaveLoad : MonoBehaviour {
 	/// <summary>
 	/// データー保存されているかのチェック
 	/// </summary>
-	static public bool isExsitData(string fname) {
+	static public bool isExistData(string fname) {
 		
 		// isExist is reset first, so a missing file still clears the previous slot's info.
 		Common.saveInfo.isExist = false;

@@ -188,7 +188,7 @@ public class SaveLoadButtonControl : MonoBehaviour {
 				
 		if (Common.isSaveMode==true) {
 
-			// csol keeps the on-page index 0..8 for isSaveDataExsit, while no becomes the absolute
+			// csol keeps the on-page index 0..8 for isSaveDataExist, while no becomes the absolute
 			// slot number.
 			int csol = no;
 			
@@ -203,7 +203,7 @@ public class SaveLoadButtonControl : MonoBehaviour {
 			}
 			
 			Common.saveDataNo = no;
-			if (wAdvSystem.saveLoadCtrl.isSaveDataExsit(csol)==true) {
+			if (wAdvSystem.saveLoadCtrl.isSaveDataExist(csol)==true) {
 				wAdvSystem.saveLoadCtrl.openSelectDialog();				
 			} else {			
 				Debug.Log( "<color=yellow>SAVE data"+Common.saveDataNo.ToString()+"/color>" );
@@ -220,7 +220,7 @@ public class SaveLoadButtonControl : MonoBehaviour {
 			
 			// An empty slot on the load screen does nothing. The slot number is 9 × page + button,
 			// so button 3 on the autosave page loads data21.
-			if (wAdvSystem.saveLoadCtrl.isSaveDataExsit(no)==true) {
+			if (wAdvSystem.saveLoadCtrl.isSaveDataExist(no)==true) {
 				
 				if (Common.savepage==(int)SAVEPAGE.PAGE1) {
 					Common.saveDataNo = no;

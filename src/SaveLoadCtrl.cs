@@ -90,9 +90,9 @@ public class SaveLoadCtrl : MonoBehaviour
 			// this page, including page keys and Esc.
 			if (Common.savepage == (int)SAVEPAGE.AUTO) return; // オートセーブのページではセーブを行わない
 			if (Common.savepage == (int)SAVEPAGE.PAGE2) no += 9; // ページ2を選択した場合
-			// isSaveDataExsit picks the list by the current page, so it takes the page-local index
+			// isSaveDataExist picks the list by the current page, so it takes the page-local index
 			// saveNo, not the page-offset no.
-			if (!isSaveDataExsit(saveNo))
+			if (!isSaveDataExist(saveNo))
 			{
 				infoMes.text = "";
 				screenImage.sprite = null; // 画像を空にする
@@ -101,7 +101,7 @@ public class SaveLoadCtrl : MonoBehaviour
 		}
 		else // ロードモードの場合
 			// セーブデータがない箇所はInfoを空欄にする(再生して戻ってきてもきれいな状態ができるように)
-			if (!isSaveDataExsit(no))
+			if (!isSaveDataExist(no))
 			{
 				infoMes.text = "";
 				screenImage.sprite = null; // 画像を空にする
@@ -227,7 +227,7 @@ public class SaveLoadCtrl : MonoBehaviour
 
 					// Overwriting asks first and the dialog's Yes carries it out using
 					// Common.saveDataNo. An empty slot is written at once.
-					if (isSaveDataExsit(saveNo))	// すでに存在したら
+					if (isSaveDataExist(saveNo))	// すでに存在したら
 					{
 						openSelectDialog();		// 「セーブを上書きしますか？」と確認ダイアログを開く。
 					}
@@ -244,7 +244,7 @@ public class SaveLoadCtrl : MonoBehaviour
 						refreshUI();
 					}
 				}
-				else if (isSaveDataExsit(no))
+				else if (isSaveDataExist(no))
 				{
 					if (Common.savepage == (int)SAVEPAGE.PAGE1){
 						Common.saveDataNo = no;
@@ -551,7 +551,7 @@ public class SaveLoadCtrl : MonoBehaviour
 
 			// The query writes its result into Common.saveInfo, so every field is copied out
 			// before the next slot overwrites it.
-			SaveLoad.isExsitData(fName);
+			SaveLoad.isExistData(fName);
 
 			SaveInfoData saveData = new SaveInfoData();
 			saveData.isExist = Common.saveInfo.isExist;
@@ -568,7 +568,7 @@ public class SaveLoadCtrl : MonoBehaviour
 			// セーブファイル名
 			string fName = saveFname + (9 + i);
 
-			SaveLoad.isExsitData(fName);
+			SaveLoad.isExistData(fName);
 
 			SaveInfoData saveData = new SaveInfoData();
 			saveData.isExist = Common.saveInfo.isExist;
@@ -585,7 +585,7 @@ public class SaveLoadCtrl : MonoBehaviour
 			// セーブファイル名
 			string fName = saveFname + (18 + i);
 
-			SaveLoad.isExsitData(fName);
+			SaveLoad.isExistData(fName);
 
 			SaveInfoData saveData = new SaveInfoData();
 			saveData.isExist = Common.saveInfo.isExist;
@@ -668,7 +668,7 @@ public class SaveLoadCtrl : MonoBehaviour
 	/// <summary>
 	/// セーブデータが存在しているかを返す。
 	/// </summary>
-	public bool isSaveDataExsit(int no)
+	public bool isSaveDataExist(int no)
 	{
 		var list = page1List;
 		switch(Common.savepage)
